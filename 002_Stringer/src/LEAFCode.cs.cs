@@ -451,12 +451,13 @@ namespace Stringer
                 
             }
 
+            // miniCode kept the first panel above every sequence number; both branches below
+            // renumber the finished layout, so the 1 goes back first
+            solution[finalValy, finalValx] = 1;
+
             // If we finished and our best solution is better than the original, replace that solution
             if (lowestscorecount < finalValue)
             {
-                //Location where most of the 1's did not fit in our OG problem
-                solution[finalValy, finalValx] = 1;
-
                 // The C# data algorithm does not use a type of Sequence of -1 and 1
                 // It uses actual string lengths for a easier time converting to JSON
                 // We have to resplace this Sequence with -1 and 1 right after our

@@ -77,15 +77,11 @@ namespace ObteVio
             mNumStringsPerMPPTTextBox.Text = Properties.Settings.Default.StringPerMppt.ToString();
             nNumMPPTsTextBox.Text = Properties.Settings.Default.NumMppt.ToString();
 
-            mJobNumberTextBox.Text = $"{job}";
-            mInvertorNumberTextBox.Text = $"{inv}";
-
             int MPPTLetter = Properties.Settings.Default.MPPTLetter;
             char ch = 'a';
             // The saved MPPTLetter is read as an offset from 'a' (0 gives 'a', 2 gives 'c'). Past
-            // the per-MPPT limit, the letter restarts at 'a'. The inverter is bumped in the local
-            // only, after its text box was already filled above.
-            if( MPPTLetter > mStringPlacement.mNumStringPerMppt )
+            // the per-MPPT limit, the letter restarts at 'a' on the next inverter.
+            if( MPPTLetter >= Properties.Settings.Default.StringPerMppt )
             {
                 inv++;
                 ch = 'a';
@@ -96,6 +92,8 @@ namespace ObteVio
                 ch = Convert.ToChar(97 + MPPTLetter);
             }
 
+            mJobNumberTextBox.Text = $"{job}";
+            mInvertorNumberTextBox.Text = $"{inv}";
             mMPPTLetterTextBox.Text = $"{ch}";
 
             ListLayers();
@@ -391,9 +389,8 @@ namespace ObteVio
                     throw new Exception($"Invalid (enter a letter between 'a' and '{(char)(maxStringPerMppt+96)}')");
                 }
 
-                // This stores the character code, not an offset from 'a'. The closing handler and
-                // the Clear button store the offset instead (0 for 'a').
-                Properties.Settings.Default.MPPTLetter = MPPTLetter;
+                // Saved as an offset from 'a', as the closing handler and the Clear button do.
+                Properties.Settings.Default.MPPTLetter = MPPTLetter - 'a';
             }
             catch
             {

@@ -531,9 +531,9 @@ namespace ObteVio
         /// </summary>
         private void CreateStringAsPolyline(int index, List<Point2d> pts, ObjectId layerId, ObjectId textStyleId)
         {
-            // The colour is chosen only when the inverter changes. Because IncrementTagNumbers
-            // runs after this check, a new inverter number first shows on the next string's
-            // colour.
+            // The tag numbers are stepped first, so a string that starts a new inverter already
+            // takes that inverter's colour. The colour is chosen only when the inverter changes.
+            int intjobnumber = (pts.Count > 1) ? IncrementTagNumbers(index, mNumMppt, mNumStringPerMppt) : 0;
             if (mLastInverterNumber != mInverterNumber) //inverter changed
             {
                 //set the color of the string from the colour array
@@ -606,7 +606,6 @@ namespace ObteVio
             if (pts.Count > 1)
             {
                 //Add String Tags
-                int intjobnumber = IncrementTagNumbers(index, mNumMppt, mNumStringPerMppt);
                 MText firstMText = new MText();
                 firstMText.SetDatabaseDefaults();
                 firstMText.LayerId = layerId;

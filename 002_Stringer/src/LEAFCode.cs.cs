@@ -601,7 +601,7 @@ namespace Stringer
             // Then lastly create our 1D array that starts at 1 and follows to string num (19) that indentifies our new sequence.
             // This new array properlly identifies which order we should number the strings in, and we originally placed random sequences on our solution
             // which may have caused a few 1's to peek thur over the string above.
-            for (int i = 1; i < length; i++)
+            for (int i = 1; i <= length; i++)
             {
                 if (i == tracker)
                 {

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using Newtonsoft.Json;
 using ObteVio;
 using Xunit;
 using static Acad;

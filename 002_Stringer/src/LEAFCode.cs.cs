@@ -478,8 +478,8 @@ namespace Stringer
                 {
                     tmp[i] = (i < strArray[1, 0]) ? strArray[0, 0] : strArray[0, 1];
                 }
-                // solution is null when the new search never finished a layout, and
-                // OrderStringsFromTopToBottom then throws.
+                // solution is the new search's layout; when it never finished one, the write of
+                // panel 1 above has already thrown.
                 int[] orderedLengths = OrderStringsFromTopToBottom(solution, tmp);
                 originalSolution.Sequences = orderedLengths;
                 returnString = JsonConvert.SerializeObject(originalSolution);

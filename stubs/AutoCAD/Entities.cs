@@ -1,8 +1,7 @@
 // Stand-in of AutoCAD's entities (Autodesk.AutoCAD.DatabaseServices): the geometry the plug-in
-// reads and draws, with the extents of polylines, circles and block references.
+// reads and draws, with the extents of polylines and block references.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Autodesk.AutoCAD.Colors;
 using Autodesk.AutoCAD.Geometry;
 
@@ -123,17 +122,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Point3d Center { get; set; }
         public double Radius { get; set; }
-
-        public override Extents3d GeometricExtents
-        {
-            get
-            {
-                var extents = new Extents3d();
-                extents.AddPoint(new Point3d(Center.X - Radius, Center.Y - Radius, Center.Z));
-                extents.AddPoint(new Point3d(Center.X + Radius, Center.Y + Radius, Center.Z));
-                return extents;
-            }
-        }
     }
 
     public class Hatch : Entity

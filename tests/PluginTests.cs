@@ -14,7 +14,9 @@ using static Acad;
 public class PluginTests
 {
     /// <summary>The centre of the host's panel at row i, column j.</summary>
-    static string Centre(int i, int j) => new Point2d(j * 42.0 + 20.0, -i * 72.0 + 35.0).ToString();
+    static string Centre(int i, int j) => new Point2d(
+        j * (Host.Program.PanelWidth + Host.Program.Spacing) + Host.Program.PanelWidth / 2,
+        -i * (Host.Program.PanelHeight + Host.Program.Spacing) + Host.Program.PanelHeight / 2).ToString();
 
     static void AddLayer(Database db, string name, bool frozen = false, bool off = false)
     {

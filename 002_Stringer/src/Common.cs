@@ -100,9 +100,8 @@ namespace Stringer
             while (n > 1)
             {
                 n--;
-                // k is drawn from the whole list each pass, not from 0..n. That still makes a
-                // permutation, but the permutations do not come out equally likely.
-                int k = rng.Next(0, list.Count);
+                // k is drawn from 0..n, so every permutation is equally likely
+                int k = rng.Next(0, n + 1);
                 T value = list[k];
                 list[k] = list[n];
                 list[n] = value;

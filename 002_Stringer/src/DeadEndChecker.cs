@@ -67,9 +67,8 @@ namespace Stringer
                             int tempElement = copyAry[i, j];
                             if (tempElement == 1)
                             {
-                                // sum1sinaroundcurxpos is never reset between cells, so the count
-                                // builds up across every 1 the scan meets, not per cell. Only the
-                                // first 1 in scan order is tested with a fresh count.
+                                // The count starts again for every 1 the scan meets
+                                sum1sinaroundcurxpos = 0;
                                 int up = copyAry[i - 1, j];
                                 int down = copyAry[i + 1, j];
                                 int left = copyAry[i, j - 1];

@@ -58,9 +58,8 @@ namespace Stringer
             }
             catch (Exception e)
             {
-                // On failure finalValue stays int.MaxValue and originalSolution stays null. The
-                // fallback branch further down then dereferences null if the new search also fails
-                // to beat it.
+                // On failure finalValue stays int.MaxValue and originalSolution stays null, so
+                // any layout of the new search beats it.
                 Console.WriteLine(e.StackTrace);
                 Console.WriteLine("Original alogirithm no solution");
             }
@@ -443,17 +442,19 @@ namespace Stringer
                 throw new Exception("No Solution Found");
                 
             }
-            // A score equal to the older routine's score also counts as a failure, even when a
-            // full solution exists.
-            if (weightedColorScore == finalValue)
+            // Without a layout from either routine there is nothing to return
+            if (solution == null && originalSolution == null)
             {
                 throw new Exception("No Solution Found");
                 
             }
 
-            // miniCode kept the first panel above every sequence number; both branches below
-            // renumber the finished layout, so the 1 goes back first
-            solution[finalValy, finalValx] = 1;
+            // miniCode kept the first panel above every sequence number, so the 1 goes back
+            // before the new layout is renumbered
+            if (solution != null)
+            {
+                solution[finalValy, finalValx] = 1;
+            }
 
             // If we finished and our best solution is better than the original, replace that solution
             if (lowestscorecount < finalValue)
@@ -478,15 +479,23 @@ namespace Stringer
                 {
                     tmp[i] = (i < strArray[1, 0]) ? strArray[0, 0] : strArray[0, 1];
                 }
-                // solution is the new search's layout; when it never finished one, the write of
-                // panel 1 above has already thrown.
-                int[] orderedLengths = OrderStringsFromTopToBottom(solution, tmp);
+                // The lengths are ordered by the older routine's own layout, which is renumbered
+                // to match
+                MatrixData.Row[] oldRows = originalSolution.Rows;
+                int[,] oldLayout = new int[oldRows.Length, oldRows[0].Panels.Length];
+                for (int i = 0; i < oldRows.Length; i++)
+                    for (int j = 0; j < oldRows[i].Panels.Length; j++)
+                        oldLayout[i, j] = oldRows[i].Panels[j].Seq;
+                int[] orderedLengths = OrderStringsFromTopToBottom(oldLayout, tmp);
+                for (int i = 0; i < oldRows.Length; i++)
+                    for (int j = 0; j < oldRows[i].Panels.Length; j++)
+                        oldRows[i].Panels[j].Seq = oldLayout[i, j];
                 originalSolution.Sequences = orderedLengths;
                 returnString = JsonConvert.SerializeObject(originalSolution);
             }
 
             // Print out the final solution
-            for (int i = 0; i < solution.GetLength(0); i++)
+            for (int i = 0; solution != null && i < solution.GetLength(0); i++)
             {
                 for (int j = 0; j < solution.GetLength(1); j++)
                     Console.Write(solution[i, j].ToString() + ",");

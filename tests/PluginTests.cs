@@ -111,13 +111,16 @@ public class PluginTests
         Assert.All(strings, e => Assert.Equal("Strings", LayerOf(db, e)));
         var lines = strings.OfType<Polyline>().ToList();
         Assert.Equal(2, lines.Count);
-        var centres = lines.SelectMany(l => Enumerable.Range(0, l.NumberOfVertices).Select(k => l.GetPoint2dAt(k).ToString())).ToList();
-        Assert.Equal(Enumerable.Range(0, 8).Select(k => Centre(k / 4, k % 4)).OrderBy(c => c), centres.OrderBy(c => c));
-        Assert.Equal(new[] { "7/3a}", "8/3a}" }, strings.OfType<MText>().Select(t => t.Contents.Substring(t.Contents.Length - 5)));
-        var blocks = strings.OfType<BlockReference>().ToList();
+        // One string per MPPT and one MPPT: each string starts the next inverter
+        Assert.Equal(new[] { "7/3a}", "8/4a}" }, strings.OfType<MText>().Select(t => t.Contents.Substring(t.Contents.Length - 5)));
+        var blocks = strings.OfType<BlockReference>().Select(b => new Point2d(b.Position.X, b.Position.Y)).ToList();
         // Start marker on the last panel of each string, end box on its first
-        Assert.Equal(lines.SelectMany(l => new[] { l.GetPoint2dAt(l.NumberOfVertices - 1), l.GetPoint2dAt(0) }).Select(p => p.ToString()),
-            blocks.Select(b => new Point2d(b.Position.X, b.Position.Y).ToString()));
+        var centres = lines.SelectMany((l, n) => Enumerable.Range(1, l.NumberOfVertices - 1).Select(k => l.GetPoint2dAt(k)).Append(blocks[2 * n + 1])).Select(p => p.ToString());
+        Assert.Equal(Enumerable.Range(0, 8).Select(k => Centre(k / 4, k % 4)).OrderBy(c => c), centres.OrderBy(c => c));
+        Assert.Equal(lines.Select(l => l.GetPoint2dAt(l.NumberOfVertices - 1).ToString()), new[] { blocks[0], blocks[2] }.Select(p => p.ToString()));
+        // The wire starts on the edge of the 50 x 16 end box
+        Assert.All(lines.Select((l, n) => (l.GetPoint2dAt(0), blocks[2 * n + 1])), ends =>
+            Assert.Equal(1.0, Math.Max(Math.Abs(ends.Item1.X - ends.Item2.X) / 25, Math.Abs(ends.Item1.Y - ends.Item2.Y) / 8), 6));
     }
 
     [Fact]

@@ -478,16 +478,16 @@ namespace ObteVio
         }
 
         /// <summary>
-        /// Erases what the previous AddStrings run inserted. The first failure ends the loop, but
-        /// the erasures done so far are still committed.
+        /// Erases what the previous AddStrings run inserted. An entity that can't be erased, for
+        /// example one the user already erased, is skipped and the rest are still erased.
         /// </summary>
         private void DeleteAddedEntities()
         {
             using (mTrans = mDb.TransactionManager.StartTransaction())
             {
-                try
+                foreach (ObjectId id in mAddedObjectIdList)
                 {
-                    foreach (ObjectId id in mAddedObjectIdList)
+                    try
                     {
                         DBObject entity = mTrans.GetObject(id, OpenMode.ForWrite);
                         if (entity != null)
@@ -495,8 +495,8 @@ namespace ObteVio
                             entity.Erase();
                         }
                     }
+                    catch { }
                 }
-                catch { }
                 mTrans.Commit();
             }
         }
@@ -510,9 +510,9 @@ namespace ObteVio
         public int IncrementTagNumbers(int index, int numMppt, int numString)
         {
             int jobnumber = mJobNumber++;
-            int strnumber = (index % numString);
+            int strnumber = ((index - 1) % numString);
             // Index 1 is excluded so the first string stays on 'a'.
-            if (index > 1 && strnumber == 1)
+            if (index > 1 && strnumber == 0)
             {
                 mMpptLetter++;
             }
@@ -543,8 +543,7 @@ namespace ObteVio
                 colorCtr++;
             }
 
-            // The marker is inserted before the end point is trimmed, so it sits exactly on the
-            // last panel centre.
+            // The marker sits exactly on the last panel centre.
             BlockReference blockRef = new BlockReference(pts.Last().as3d(), mStringStartBlockDefId);
             blockRef.SetDatabaseDefaults();
             // The marker circle has a diameter of 1, so this scale sets its size: 8 drawing units
@@ -555,18 +554,19 @@ namespace ObteVio
             mModelSpaceBlockTableRecord.AppendEntity(blockRef);
             mTrans.AddNewlyCreatedDBObject(blockRef, true);
             mAddedObjectIdList.Add(blockRef.Id);
+            // The tag and end box stay on the first panel centre when the wire is trimmed
+            Point2d endBoxPt = pts.First();
             if (pts.Count > 1)
             {
-                Point2d p1 = pts[pts.Count - 2];
-                Point2d p2 = pts[pts.Count - 1];
+                Point2d p1 = pts[1];
+                Point2d p2 = pts[0];
                 LineSegment2d lineSeg = new LineSegment2d(p1, p2);
-                // This rectangle has the end-box size but is passed through the start marker's
-                // transform, so the marker scale applies to it. With defaults it is 400 by 128
-                // around the last point.
-                Point2d pt1 = new Point3d((0.0 - mEndBlockWidth) / 2.0, (0.0 - mEndBlockHeight) / 2.0, 0.0).TransformBy(blockRef.BlockTransform).as2d();
-                Point2d pt2 = new Point3d((0.0 - mEndBlockWidth) / 2.0, mEndBlockHeight / 2.0, 0.0).TransformBy(blockRef.BlockTransform).as2d();
-                Point2d pt3 = new Point3d(mEndBlockWidth / 2.0, mEndBlockHeight / 2.0, 0.0).TransformBy(blockRef.BlockTransform).as2d();
-                Point2d pt4 = new Point3d(mEndBlockWidth / 2.0, (0.0 - mEndBlockHeight) / 2.0, 0.0).TransformBy(blockRef.BlockTransform).as2d();
+                // The end box as it is drawn: its own size, turned to the row angle around the
+                // first point.
+                Point2d pt1 = PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, (0.0 - mEndBlockWidth) / 2.0), mPanelRowAngle + Math.PI / 2.0, (0.0 - mEndBlockHeight) / 2.0);
+                Point2d pt2 = PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, (0.0 - mEndBlockWidth) / 2.0), mPanelRowAngle + Math.PI / 2.0, mEndBlockHeight / 2.0);
+                Point2d pt3 = PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, mEndBlockWidth / 2.0), mPanelRowAngle + Math.PI / 2.0, mEndBlockHeight / 2.0);
+                Point2d pt4 = PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, mEndBlockWidth / 2.0), mPanelRowAngle + Math.PI / 2.0, (0.0 - mEndBlockHeight) / 2.0);
                 List<LineSegment2d> lines = new List<LineSegment2d>();
                 lines.Add(new LineSegment2d(pt1, pt2));
                 lines.Add(new LineSegment2d(pt2, pt3));
@@ -577,10 +577,10 @@ namespace ObteVio
                     Point2d[] intPoints = line.IntersectWith(lineSeg);
                     if (intPoints != null && intPoints.Count() > 0)
                     {
-                        // The last vertex is moved to where the final segment first crosses the
-                        // rectangle, so the wire stops at its edge. If no edge is crossed, the
-                        // point is left unchanged.
-                        pts[pts.Count - 1] = intPoints[0];
+                        // The first vertex is moved to where the first segment crosses the box,
+                        // so the wire stops at its edge. If no edge is crossed, the point is left
+                        // unchanged.
+                        pts[0] = intPoints[0];
                         break;
                     }
                 }
@@ -619,7 +619,7 @@ namespace ObteVio
                 string contents = @"{\fArial|b0|i0|c204|p34;\T0.85;+\fArial|b0|i0|c0|p34;" + mTag + "}";
                 firstMText.Contents = contents;
                 firstMText.Attachment = AttachmentPoint.MiddleCenter;
-                firstMText.Location = pts.First().as3d();
+                firstMText.Location = endBoxPt.as3d();
                 // The tag and end box follow the row angle of the first panel read, not the angle
                 // of this string's own panels.
                 firstMText.Rotation = mPanelRowAngle;
@@ -633,7 +633,7 @@ namespace ObteVio
                 mAddedObjectIdList.Add(firstMText.Id);
 
                 //Add End Block
-                blockRef = new BlockReference(pts.First().as3d(), mStringEndBlockDefId);
+                blockRef = new BlockReference(endBoxPt.as3d(), mStringEndBlockDefId);
                 blockRef.SetDatabaseDefaults();
                 // The end box definition already has its real size built in, so it is inserted at
                 // scale 1.

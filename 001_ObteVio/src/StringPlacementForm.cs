@@ -157,9 +157,8 @@ namespace ObteVio
 
             if (index < 0)
             {
-                // If neither name is listed, index 0 is used. With an empty list, setting index 0
-                // would throw.
-                index = 0;
+                // If neither name is listed, index 0 is used, or no entry when the list is empty
+                index = (mLayersComboBox.Items.Count > 0) ? 0 : -1;
             }
 
             mLayersComboBox.SelectedIndex = index;

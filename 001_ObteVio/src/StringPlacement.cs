@@ -563,10 +563,11 @@ namespace ObteVio
                 LineSegment2d lineSeg = new LineSegment2d(p1, p2);
                 // The end box as it is drawn: its own size, turned to the row angle around the
                 // first point.
-                Point2d pt1 = PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, (0.0 - mEndBlockWidth) / 2.0), mPanelRowAngle + Math.PI / 2.0, (0.0 - mEndBlockHeight) / 2.0);
-                Point2d pt2 = PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, (0.0 - mEndBlockWidth) / 2.0), mPanelRowAngle + Math.PI / 2.0, mEndBlockHeight / 2.0);
-                Point2d pt3 = PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, mEndBlockWidth / 2.0), mPanelRowAngle + Math.PI / 2.0, mEndBlockHeight / 2.0);
-                Point2d pt4 = PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, mEndBlockWidth / 2.0), mPanelRowAngle + Math.PI / 2.0, (0.0 - mEndBlockHeight) / 2.0);
+                Point2d Corner(double x, double y) => PointExtensions.Polar(PointExtensions.Polar(p2, mPanelRowAngle, x), mPanelRowAngle + Math.PI / 2.0, y);
+                Point2d pt1 = Corner((0.0 - mEndBlockWidth) / 2.0, (0.0 - mEndBlockHeight) / 2.0);
+                Point2d pt2 = Corner((0.0 - mEndBlockWidth) / 2.0, mEndBlockHeight / 2.0);
+                Point2d pt3 = Corner(mEndBlockWidth / 2.0, mEndBlockHeight / 2.0);
+                Point2d pt4 = Corner(mEndBlockWidth / 2.0, (0.0 - mEndBlockHeight) / 2.0);
                 List<LineSegment2d> lines = new List<LineSegment2d>();
                 lines.Add(new LineSegment2d(pt1, pt2));
                 lines.Add(new LineSegment2d(pt2, pt3));
